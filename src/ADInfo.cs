@@ -479,6 +479,13 @@ public class ADInfo : MonoBehaviour
 		moduleTnk		= new ModuleTnk();
 		moduleUnity 	= new ModuleUnity();
 		moduleVungle	= new ModuleVungle();
+
+		moduleAdmob.Init();
+		moduleInmobi.Init();
+		moduleCauly.Init();
+		moduleTnk.Init();
+		moduleUnity.Init();
+		moduleVungle.Init();
 	}
 
 	private void ReadyForAd()

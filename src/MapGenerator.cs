@@ -72,7 +72,7 @@ public class MapGenerator : MonoBehaviour {
 		ShowInfo() ;
 	}
 
-	private void RemoveAll() {
+	public void RemoveAll() {
 		foreach( GameObject obj in listBricks ) {
 			Destroy( obj ) ;
 		}

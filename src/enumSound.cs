@@ -1,0 +1,7 @@
+/// <summary>
+/// Indexes of SoundManager.sndEffect.
+/// </summary>
+public enum enumSound
+{
+    BUTTON = 0,
+}
