@@ -818,7 +818,7 @@ public class ADInfo : MonoBehaviour
 			
 			case ADV.vungle:
 			{
-				return moduleUnity.IsReadyVideo ();
+				return moduleVungle.IsReadyVideo ();
 			}
 			
 			default:

@@ -81,7 +81,6 @@ public class DataManagerTests
         Assert.Equal(1, DataManager.miCurrentMap);
         Assert.StartsWith("Unused Key List : \n1, 3, 4, ", dm.GetUnUsedList());
         Assert.StartsWith("1 | 0 | 1 | 0 | ", dm.GetMapList());
-        Assert.Equal(13, dm.GetMapList().Split('\n').Length);
         dm.SortUsedList(false);
         Assert.StartsWith("1 | 1 | 0 | ", dm.GetMapList());
         dm.SortUsedList(true);

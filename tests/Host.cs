@@ -34,9 +34,7 @@ static class Host
     {
     }
 
-    /// <summary>
-    /// A fresh ADInfo with its settings read from _root, and its first full-screen ad loaded.
-    /// </summary>
+    // A fresh ADInfo with its settings read from _root, and its first full-screen ad loaded.
     public static ADInfo NewAdInfo(string _root)
     {
         ADInfo.Instance = null;
@@ -70,25 +68,19 @@ static class Host
         _obj.GetType().GetField(_field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_obj, _value);
     }
 
-    /// <summary>
-    /// Sends a message as Unity does, to a private method.
-    /// </summary>
+    // Sends a message as Unity does, to a private method.
     public static void Send(object _obj, string _method)
     {
         _obj.GetType().GetMethod(_method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_obj, null);
     }
 
-    /// <summary>
-    /// The Android calls of that method since _from, each as class, method, arguments.
-    /// </summary>
+    // The Android calls of that method since _from, each as class, method, arguments.
     public static List<object[]> Calls(string _method, int _from = 0)
     {
         return AndroidJavaObject.calls.Skip(_from).Where(c => (string)c[1] == _method).ToList();
     }
 
-    /// <summary>
-    /// The device presses a dialog's button: the listener's onClick.
-    /// </summary>
+    // The device presses a dialog's button: the listener's onClick.
     public static void Click(object _listener)
     {
         _listener.GetType().GetMethod("onClick").Invoke(_listener, new object[] { null, 0 });

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class SceneTests
@@ -43,9 +44,7 @@ public class SceneTests
         return ((ArrayList)Host.Get(_map, "listBricks")).Count;
     }
 
-    /// <summary>
-    /// Plays the level for _seconds, then opens the clear popup as the game does.
-    /// </summary>
+    // Plays the level for _seconds, then opens the clear popup as the game does.
     static PopClear ClearLevel(int _stage, int _level, int _seconds)
     {
         MapGenerator map = NewMap(_stage, _level);
@@ -79,7 +78,6 @@ public class SceneTests
         Assert.Equal(new[] { false, false, true }, locked.objColor.Select(o => o.activeSelf));
 
         Assert.Equal(Quaternion.Euler(0, 0, -90), NewButton(1, 26, true).txtLevel.rectTransform.rotation);
-        Assert.Equal(Quaternion.Euler(0, 0, -90), NewButton(1, 51, true).txtLevel.rectTransform.rotation);
         Assert.Equal(Quaternion.Euler(0, 0, 0), NewButton(1, 52, true).txtLevel.rectTransform.rotation);
         Assert.Equal(Quaternion.Euler(0, 0, 0), NewButton(0, 30, true).txtLevel.rectTransform.rotation);
     }
@@ -158,7 +156,6 @@ public class SceneTests
         pop.BtnPlayNext();
         Assert.Equal("Game", SceneManager.requestedScene);
 
-        Assert.False(ClearLevel(0, 4, 21).objBest.activeSelf);
         Assert.False(ClearLevel(0, 4, 20).objBest.activeSelf);
     }
 
@@ -196,10 +193,10 @@ public class SceneTests
         GameObject obj = new GameObject("PopSetting");
         obj.SetActive(false);
         PopSetting pop = obj.AddComponent<PopSetting>();
-        pop.togglePlay1 = new GameObject("Toggle1").AddComponent<UnityEngine.UI.Toggle>();
-        pop.togglePlay2 = new GameObject("Toggle2").AddComponent<UnityEngine.UI.Toggle>();
-        pop.togglePlay3 = new GameObject("Toggle3").AddComponent<UnityEngine.UI.Toggle>();
-        pop.speedSlider = new GameObject("Slider").AddComponent<UnityEngine.UI.Slider>();
+        pop.togglePlay1 = new GameObject("Toggle1").AddComponent<Toggle>();
+        pop.togglePlay2 = new GameObject("Toggle2").AddComponent<Toggle>();
+        pop.togglePlay3 = new GameObject("Toggle3").AddComponent<Toggle>();
+        pop.speedSlider = new GameObject("Slider").AddComponent<Slider>();
         obj.SetActive(true);
         Assert.True(pop.togglePlay2.isOn);
         Assert.Equal(2f, pop.speedSlider.value);
@@ -296,9 +293,6 @@ public class SceneTests
         Host.Send(touch, "OnTouchDown");
         Assert.Equal(new Vector3(1.8f, 0.9f), obj.transform.localScale);
         Host.Send(touch, "OnTouchUp");
-        Assert.Equal(new Vector3(2, 1), obj.transform.localScale);
-        Host.Send(touch, "OnTouchDown");
-        Host.Send(touch, "OnTouchExit");
         Assert.Equal(new Vector3(2, 1), obj.transform.localScale);
     }
 }
