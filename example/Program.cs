@@ -80,6 +80,7 @@ class Program
         popClear.BtnPlayNext();
 
         Console.WriteLine("Scene : " + SceneManager.requestedScene);
+        Console.WriteLine("Scores : " + string.Join(", ", PlayGames.GameService.Instance.scores.Select(kv => kv.Key + " " + kv.Value)));
         Console.WriteLine("Sounds : " + string.Join(", ", sound.GetComponent<AudioSource>().played.Select(c => c.name)));
         Console.WriteLine("URLs opened : " + string.Join(", ", Application.openedURLs));
         Console.WriteLine("Android calls : " + AndroidJavaObject.calls.Count);

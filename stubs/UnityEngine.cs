@@ -200,11 +200,6 @@ namespace UnityEngine
             }
         }
 
-        public void Invoke(string _methodName, float _time)
-        {
-            InvokeRepeating(_methodName, _time, 0);
-        }
-
         public void InvokeRepeating(string _methodName, float _time, float _repeatRate)
         {
             invokes.Add(new Invocation { method = _methodName, due = Time.time + _time, repeat = _repeatRate });
