@@ -360,13 +360,12 @@ public class DataManager
 
     public void UpdateUsed()
     {
-        Debug.Log("UpdateUsed Before : " + listUsed[miCurrentMap]);
+        int index = listUsed.FindIndex(x => x.Key == miCurrentMap);
+        Debug.Log("UpdateUsed Before : " + listUsed[index]);
         // A value of 1 marks the map as used.
         KeyValuePair<int, int> coco = new KeyValuePair<int, int>(miCurrentMap, 1);
-        // Indexes by position, so this matches the key only while listUsed stays in the key order
-        // built by InitUsedList or LoadUsedList.
-        listUsed[miCurrentMap] = coco;
-        Debug.Log("UpdateUsed After : " + listUsed[miCurrentMap]);
+        listUsed[index] = coco;
+        Debug.Log("UpdateUsed After : " + listUsed[index]);
     }
 
     // ! FOR DEBUG !

@@ -85,6 +85,11 @@ public class DataManagerTests
         Assert.StartsWith("1 | 1 | 0 | ", dm.GetMapList());
         dm.SortUsedList(true);
         Assert.EndsWith("1 | \n1 | ", dm.GetMapList());
+        // Marks the map picked above by its key, though the sort moved it.
+        dm.UpdateUsed();
+        dm.MakeNewMapIndex();
+        Assert.Equal(3, DataManager.miCurrentMap);
+        Assert.StartsWith("Unused Key List : \n3, 4, 5, ", dm.GetUnUsedList());
 
         // Once every map is used, any map may come next.
         PlayerPrefs.SetInt("mbCreate", 0);
