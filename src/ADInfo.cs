@@ -145,7 +145,7 @@ public class ADInfo : MonoBehaviour
 		{
 			
 			int start = www.text.IndexOf("{시작}");
-			if(start == -1)
+			if(start == -1 || www.text.IndexOf("{/시작}", start) == -1)
 			{
 				mbParseNotice = true;
 				mbShowNotice = false;
@@ -154,7 +154,7 @@ public class ADInfo : MonoBehaviour
 
 			// Same extraction as in GetAdInfo. The kept text starts at the opening marker and
 			// includes the closing marker.
-			int end = www.text.IndexOf("{/시작}") + "{/시작}".Length;
+			int end = www.text.IndexOf("{/시작}", start) + "{/시작}".Length;
 
 			strNotice = www.text.Substring(start, end - start);
 
@@ -203,7 +203,7 @@ public class ADInfo : MonoBehaviour
 		
 		count = end - start;
 
-		adType = int.Parse(source.Substring(start, (count <= 0) ? 1 : count));
+		int.TryParse(source.Substring(start, (count <= 0) ? 1 : count), out adType);
 		
 		return adType;
 	}
@@ -1000,7 +1000,7 @@ public class ADInfo : MonoBehaviour
 		if(www.error == null)
 		{
 			int start = www.text.IndexOf("{시작}");
-			if(start == -1)
+			if(start == -1 || www.text.IndexOf("{/시작}", start) == -1)
 			{
 				SetAdValueDefault();
 				SetAdVideoDefault();
@@ -1010,10 +1010,8 @@ public class ADInfo : MonoBehaviour
 				yield break;
 			}
 
-			// end points past the closing marker, so strAdInfo keeps both "{시작}" and "{/시작}". If
-			// the closing marker is absent, end is small and the Substring length goes negative
-			// and throws.
-			int end = www.text.IndexOf("{/시작}") + "{/시작}".Length;
+			// end points past the closing marker, so strAdInfo keeps both "{시작}" and "{/시작}".
+			int end = www.text.IndexOf("{/시작}", start) + "{/시작}".Length;
 			strAdInfo = www.text.Substring(start, end - start);
 
 			Debug.LogWarning("GetAdInfo : " + strAdInfo);
@@ -1249,7 +1247,7 @@ public class ADInfo : MonoBehaviour
 	/// Returns -1 when the opening tag is absent. GetValue returns 1 and GetValueNoticeNum returns
 	/// 0 in the same case, so callers test different sentinels. The closing tag is searched from
 	/// the start of the whole text, not after the opening tag. A count of zero or less reads one
-	/// character. Non-numeric content makes int.Parse throw.
+	/// character. Non-numeric content reads as 0.
 	/// </summary>
 	int GetValueByTag(string open, string close)
 	{
@@ -1270,7 +1268,7 @@ public class ADInfo : MonoBehaviour
 		
 		count = end - start;
 		
-		adType = int.Parse(strAdInfo.Substring(start, (count <= 0) ? 1 : count));
+		int.TryParse(strAdInfo.Substring(start, (count <= 0) ? 1 : count), out adType);
 		
 		return adType;
 	}
